@@ -14,11 +14,11 @@ namespace FenraRo.AnthropinoDynamiko.FrontEnd.OrganogrammaApp.Starter
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             builder.OpenComponent<CascadingAuthenticationState>(0);
-            builder.AddAttribute(1, "ChildContent", (RenderFragment)(authenticationState =>
+            builder.AddAttribute(1, "ChildContent", (RenderFragment)(childContent =>
             {
-                authenticationState.OpenComponent<Router>(2);
-                authenticationState.AddAttribute(3, "AppAssembly", typeof(App).Assembly);
-                authenticationState.AddAttribute(4, "Found", (RenderFragment<RouteData>)(routeData => found =>
+                childContent.OpenComponent<Router>(2);
+                childContent.AddAttribute(3, "AppAssembly", typeof(App).Assembly);
+                childContent.AddAttribute(4, "Found", (RenderFragment<RouteData>)(routeData => found =>
                 {
                     found.OpenComponent<AuthorizeRouteView>(5);
                     found.AddAttribute(6, "RouteData", routeData);
@@ -31,7 +31,7 @@ namespace FenraRo.AnthropinoDynamiko.FrontEnd.OrganogrammaApp.Starter
                     }));
                     found.CloseComponent();
                 }));
-                authenticationState.CloseComponent();
+                childContent.CloseComponent();
             }));
             builder.CloseComponent();
         }
