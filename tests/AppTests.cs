@@ -96,6 +96,11 @@ namespace Organogramma.Tests
             profile.TheseisDtosPouAnaplironeiSimera = null;
             home.Render();
             Assert.Equal(2, home.FindAll(".card:nth-child(2) .flex-column > div").Count);
+
+            profile.TheseisDtosTopothetimenosSimera = null;
+            profile.TheseisDtosPouAnaplironeiSimera = Profile("maria").TheseisDtosPouAnaplironeiSimera;
+            home.Render();
+            Assert.Contains("Αναπλήρωση", home.Find(".card:nth-child(2)").TextContent);
         }
 
         [Fact]
